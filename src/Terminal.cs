@@ -98,11 +98,15 @@ public class Terminal : MonoBehaviour
 	private void Update()
 	{		
 		if (timeStart > 0) {
-			// timeStart is cleared before Activate, so one hold activates once; leaving and
-			// re-entering activates again.
+			// timeStart is cleared first, so one hold acts once; leaving and holding again
+			// deactivates an active terminal and activates an inactive one.
 			if (Time.time > timeStart + timeDuration) {
 				timeStart = 0;
-				Activate();
+				if (currentState) {
+					Deactivate();
+				} else {
+					Activate();
+				}
 			}
 		}
 		
