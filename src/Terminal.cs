@@ -84,7 +84,7 @@ public class Terminal : MonoBehaviour
 			// timer, matching timeDuration.
 			timeStart = Time.time;
 			
-			GameObject.Find("Canvas").GetComponent<UIController>().StartProgess();
+			GameObject.Find("Canvas").GetComponent<UIController>().StartProgress();
 		}
 	}
 	

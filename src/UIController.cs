@@ -47,7 +47,7 @@ public class UIController : MonoBehaviour {
 		pauseStart = Time.time;
 	}
 	
-	public void StartProgess() {
+	public void StartProgress() {
 		progressSlider.gameObject.SetActive(true);
 		progressStart = Time.time;
 		progressSlider.value = 0;
