@@ -30,13 +30,13 @@ public class Final : MonoBehaviour {
 
             // Every TreeLight-tagged object needs both Light and PulsingLight; the random shift
             // desynchronises their pulses.
-            GameObject[] tags = GameObject.FindGameObjectsWithTag("TreeLight");
-            foreach (GameObject tag in tags) {
-                tag.GetComponent<Light>().enabled = true;
-                tag.GetComponent<PulsingLight>().speed = 2.0f;
-                tag.GetComponent<PulsingLight>().amplitude = 4.0f;
-                tag.GetComponent<PulsingLight>().shift = Random.Range(0.0f, 3.0f);
-                tag.GetComponent<PulsingLight>().pulsing = true;
+            GameObject[] treeLights = GameObject.FindGameObjectsWithTag("TreeLight");
+            foreach (GameObject treeLight in treeLights) {
+                treeLight.GetComponent<Light>().enabled = true;
+                treeLight.GetComponent<PulsingLight>().speed = 2.0f;
+                treeLight.GetComponent<PulsingLight>().amplitude = 4.0f;
+                treeLight.GetComponent<PulsingLight>().shift = Random.Range(0.0f, 3.0f);
+                treeLight.GetComponent<PulsingLight>().pulsing = true;
             }
 
 			
