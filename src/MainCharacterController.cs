@@ -43,8 +43,7 @@ public class MainCharacterController : MonoBehaviour
 	private void FixedUpdate()
 	{
 		// Vertical velocity is kept so gravity and beams still act.
-		Vector2 velocity = new Vector2(speed, this.body.velocity.y);
-		this.body.velocity = velocity;
+		this.body.velocity = new Vector2(speed, this.body.velocity.y);
 	}
 	
 }
